@@ -1,0 +1,8 @@
+namespace RMSLib.AppData
+{
+    public enum ValidationResultType
+    {
+        Error,
+        Warning
+    }
+}
