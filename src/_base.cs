@@ -244,14 +244,12 @@ namespace RMSLib.AppData
                 {
                     case '[':
                     case ']':
-                        if (valueIsForLIKEcomparison)
+                    case '*':
+                        if (!valueIsForLIKEcomparison)
                         {
                             result.Append(c);
                             break;
                         }
-                        result.Append("[" + c + "]");
-                        break;
-                    case '*':
                         result.Append("[" + c + "]");
                         break;
                     case '\'':
