@@ -280,7 +280,14 @@ namespace RMSLib.AppData
             {
                 return defaultValue;
             }
-            return Convert.ToBoolean(value);
+            try
+            {
+                return Convert.ToBoolean(value);
+            }
+            catch (Exception ex) when (ex is FormatException || ex is InvalidCastException)
+            {
+                return defaultValue;
+            }
         }
 
 

@@ -108,11 +108,12 @@ namespace RMSLib.Tests
         }
 
         [Fact]
-        public void GetBoolean_DBNullGivesTheDefault()
+        public void GetBoolean_GivesTheDefaultWhenItCannotConvert()
         {
             Assert.True(_base.GetBoolean(DBNull.Value, true));
             Assert.False(_base.GetBoolean(DBNull.Value));
             Assert.True(_base.GetBoolean("True"));
+            Assert.True(_base.GetBoolean("yes", true));
         }
     }
 }
