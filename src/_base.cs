@@ -245,6 +245,7 @@ namespace RMSLib.AppData
                     case '[':
                     case ']':
                     case '*':
+                    case '%':
                         if (!valueIsForLIKEcomparison)
                         {
                             result.Append(c);
