@@ -136,11 +136,11 @@ namespace RMSLib.AppData
 			}
 			else
 			{
-				DataTable _dt=pdr.Table;
+				DataTable dtIn=pdr.Table;
 				DataRow dr = DataTable.NewRow();
 				foreach(object o in FieldIn.Keys)
 				{
-					if (_dt.Columns.Contains(FieldIn[o].ToString()))
+					if (dtIn.Columns.Contains(FieldIn[o].ToString()))
 					{			
 						dr[FieldLocal[(int)o].ToString()] = pdr[FieldIn[o].ToString()];
 					}
