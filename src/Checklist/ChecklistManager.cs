@@ -148,7 +148,7 @@ namespace RMSLib.AppData.Checklist
                     groups.Add(item);
                 }
             }
-            System.Data.DataTable tblCheckList = dStaticList.DataSet.Tables["checklistItems"];
+            DataTable tblCheckList = dStaticList.DataSet.Tables["checklistItems"];
             if (tblCheckList == null || tblCheckList.Rows.Count == 0)
             {
                 Logger.Warn(LogSource, "Job check list item not found.");
@@ -174,7 +174,7 @@ namespace RMSLib.AppData.Checklist
 
         void LoadRunChecklists()
         {
-            System.Data.DataTable tblCheckList = dStaticList.DataSet.Tables["checklistRun"];
+            DataTable tblCheckList = dStaticList.DataSet.Tables["checklistRun"];
             if (tblCheckList == null || tblCheckList.Rows.Count == 0)
             {
                 Logger.Warn(LogSource, "Run check list not found.");
